@@ -29,43 +29,58 @@ public static class Example
         Engine.LoadScene(0);
         Console.WriteLine(Status());
         string line;
-        int n = 0;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
             string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) continue;
-            if (w[0] == "tap" && (w.Length == 3 || w.Length == 4 && int.TryParse(w[3], out n)))
+            try
             {
-                GameObject o = GameObject.Find(w[1]);
-                if (o == null)
-                {
-                    Console.WriteLine("no active object " + w[1]);
-                    continue;
-                }
-                if (w.Length == 4) o.SendMessage(w[2], n);
-                else o.SendMessage(w[2]);
-                Engine.Frame();
+                if (!Command(w)) continue;
             }
-            else if (line.Trim() == "key escape")
+            catch (Exception e)
             {
-                Engine.PressKey(KeyCode.Escape);
-                Engine.Frame();
-            }
-            else if (w[0] == "mic" && w.Length == 2 && File.Exists(w[1]))
-            {
-                Engine.HearMic(ReadWav(w[1], out rate), rate);
-            }
-            else if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s))
-            {
-                Engine.Run(s);
-            }
-            else
-            {
-                Console.WriteLine("unknown command, or no such file: " + line);
-                continue;
+                // As the engine's console would show it; the game goes on.
+                Console.WriteLine("error: " + e.Message);
             }
             if (!Engine.quit) Console.WriteLine(Status());
         }
+    }
+
+    // Runs one command; false, with a report, when it is unknown or names no active object or file.
+    private static bool Command(string[] w)
+    {
+        int n = 0;
+        if (w[0] == "tap" && (w.Length == 3 || w.Length == 4 && int.TryParse(w[3], out n)))
+        {
+            GameObject o = GameObject.Find(w[1]);
+            if (o == null)
+            {
+                Console.WriteLine("no active object " + w[1]);
+                return false;
+            }
+            if (w.Length == 4) o.SendMessage(w[2], n);
+            else o.SendMessage(w[2]);
+            Engine.Frame();
+        }
+        else if (w.Length == 2 && w[0] == "key" && w[1] == "escape")
+        {
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Frame();
+        }
+        else if (w[0] == "mic" && w.Length == 2 && File.Exists(w[1]))
+        {
+            Engine.HearMic(ReadWav(w[1], out int rate), rate);
+        }
+        else if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s))
+        {
+            Engine.Run(s);
+        }
+        else
+        {
+            Console.WriteLine("unknown command, or no such file: " + string.Join(" ", w));
+            return false;
+        }
+        return true;
     }
 
     // Registers the scenes in build order and the prefabs that Resources.Load finds.

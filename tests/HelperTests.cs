@@ -29,6 +29,7 @@ public class HelperTests : GameTest
     {
         resizeTheText resize = new GameObject("t").AddComponent<resizeTheText>();
         Assert.Equal("a\nbb\ncc", resize.ResolveTextSize("a bb cc", 4));
+        Assert.Equal("a b\ncc", resize.ResolveTextSize("a b cc", 4));
     }
 
     [Fact]

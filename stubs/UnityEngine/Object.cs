@@ -84,9 +84,11 @@ namespace UnityEngine
             return c;
         }
 
-        // Calls the method of that name, private ones too, on every component of this object.
+        // Calls the method of that name, private ones too, on every component of this object; an
+        // inactive object gets no messages.
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in components.ToArray())
             {
