@@ -13,7 +13,6 @@ namespace GoogleMobileAds.Common
         public static LocalAdClient lastInterstitial;
 
         public readonly string kind;
-        public string adUnitId;
         public string state = "created";
         public bool loaded;
         public int shows;
@@ -25,13 +24,11 @@ namespace GoogleMobileAds.Common
 
         public void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            this.adUnitId = adUnitId;
             lastBanner = this;
         }
 
         public void CreateInterstitialAd(string adUnitId)
         {
-            this.adUnitId = adUnitId;
             lastInterstitial = this;
         }
 

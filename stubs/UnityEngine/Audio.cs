@@ -9,7 +9,6 @@ namespace UnityEngine
         internal float[] data;
         public int frequency { get; private set; }
         public int samples => data.Length;
-        public float length => (float)samples / frequency;
 
         // A blank mono clip.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
