@@ -26,7 +26,7 @@ public class AudioFX  {
 	}
 
 	/// <summary>
-	/// Playback starts first, then the volume climbs toward 1 by startVolume/FadeTime per second.
+	/// Playback starts first, then the volume climbs from where it is to 1 over FadeTime.
 	/// </summary>
 	public static IEnumerator FadeIn (AudioSource audioSource, float FadeTime) {
 
@@ -38,7 +38,7 @@ public class AudioFX  {
 
 		while (audioSource.volume < 1) {
 
-			audioSource.volume += startVolume * Time.deltaTime / FadeTime;
+			audioSource.volume += (1 - startVolume) * Time.deltaTime / FadeTime;
 			
 			yield return null;
 		}

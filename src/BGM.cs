@@ -27,7 +27,6 @@ public class BGM : MonoBehaviour {
             // playNext wraps any index past the end back to 0, so the stored value may exceed the
             // list.
             currentSong = myComm.getIntFromPref("LAST_SONG", 0, true);
-            currentSong++;
             playNext();
             kpop = true;
         }
@@ -63,7 +62,6 @@ public class BGM : MonoBehaviour {
     private void checkPlayNext()
     {
         currentSong = myComm.getIntFromPref("LAST_SONG", 0, true);
-        currentSong++;
         playNext();
         kpop = true;
         FadeIn(1);

@@ -27,14 +27,15 @@ public class MicrophoneInput : MonoBehaviour {
         mcPlayer.loop = true;
         // Muted so the microphone sound is not played back aloud.
         mcPlayer.mute = true;
-        // Waits until recording has begun, so playback does not start on an empty clip.
-        while (Microphone.GetPosition(null) <= 0) { }
+        // Waits until recording has begun, so playback does not start on an empty clip; with no
+        // microphone, or no permission to use it, nothing records and there is no wait.
+        while (Microphone.IsRecording(null) && Microphone.GetPosition(null) <= 0) { }
         mcPlayer.Play();
     }
 
     public void SetUp()
     {
-        while (Microphone.GetPosition(null) <= 0) { }
+        while (Microphone.IsRecording(null) && Microphone.GetPosition(null) <= 0) { }
         preparingComplete = false;
         noiseSamples = new List<float>();
         // Noise is sampled for at least 2.5 s if the player asks to start, and for up to 6 s

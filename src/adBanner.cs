@@ -44,4 +44,11 @@ public class adBanner : MonoBehaviour
 		bannerView.Show();
 		
 	}
+
+	// The native view outlives the scene, so it is destroyed with this object.
+	void OnDestroy(){
+
+		bannerView.Destroy();
+
+	}
 }

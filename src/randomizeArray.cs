@@ -31,8 +31,8 @@ public class randomizeArray : MonoBehaviour {
 		for(int i=currArray.Length-1;i>0;i--){
 			
 			
-			// Range with int arguments excludes i, so the swap target is always below i.
-			int ranSite=UnityEngine.Random.Range(0,i);
+			// Range with int arguments excludes its upper bound, so i+1 lets i itself be picked.
+			int ranSite=UnityEngine.Random.Range(0,i+1);
 			int tempInt=currArray[i];
 			
 			
@@ -59,7 +59,7 @@ public class randomizeArray : MonoBehaviour {
 		for(int i=currArray.Length-1;i>0;i--){
 			
 			
-			int ranSite=UnityEngine.Random.Range(0,i);
+			int ranSite=UnityEngine.Random.Range(0,i+1);
 			string tempInt=currArray[i];
 			
 			
@@ -105,7 +105,7 @@ public class randomizeArray : MonoBehaviour {
 		for(int i=currAr.Count-1;i>0;i--){
 			
 			
-			int ranSite=UnityEngine.Random.Range(0,i);
+			int ranSite=UnityEngine.Random.Range(0,i+1);
 			Int32 tempInt=(Int32)currAr[i];
 			
 			

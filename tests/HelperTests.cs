@@ -22,6 +22,11 @@ public class HelperTests : GameTest
         ArrayList list = rdma.creatSimpleArrayListInt(5);
         Assert.Same(list, rdma.shuffleArrayList(list));
         Assert.Equal(new[] { 0, 1, 2, 3, 4 }, list.Cast<int>().OrderBy(i => i));
+
+        // Any element may stay in place, so two elements sometimes keep their order.
+        Assert.Contains(Enumerable.Range(0, 100), _ => rdma.shuffleInt(new[] { 0, 1 })[0] == 0);
+        Assert.Contains(Enumerable.Range(0, 100), _ => rdma.shuffleStringArray(new[] { "a", "b" })[0] == "a");
+        Assert.Contains(Enumerable.Range(0, 100), _ => rdma.shuffleArrayList(rdma.creatSimpleArrayListInt(2))[0].Equals(0));
     }
 
     [Fact]
@@ -71,5 +76,10 @@ public class HelperTests : GameTest
         Assert.InRange(source.volume, 0.7f, 0.8f);
         Wait(0.6f);
         Assert.InRange(source.volume, 1, 1.01f);
+
+        source.volume = 0;
+        owner.StartCoroutine(AudioFX.FadeIn(source, 2));
+        Wait(1);
+        Assert.InRange(source.volume, 0.5f, 0.52f);
     }
 }

@@ -33,6 +33,11 @@ public class JobTests : GameTest
         Match report = Regex.Match(Printed(() => Wait(0.2f)), @"theNoise = (\S+)");
         Assert.True(report.Success);
         Assert.Equal(2, float.Parse(report.Groups[1].Value, CultureInfo.CurrentCulture), 3);
+
+        // Without a microphone the launch still reaches the menu.
+        Engine.noMic = true;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Launch(Quiet)).Wait(5000));
+        Assert.True(game._MainMenu.activeSelf);
     }
 
     [Fact]
@@ -276,7 +281,7 @@ public class JobTests : GameTest
     public void Music_PlaysOnFromTheSavedSongAndFades()
     {
         PlayerPrefs.SetInt(myComm.saveLevel, 1);
-        PlayerPrefs.SetInt("LAST_SONG", 1);
+        PlayerPrefs.SetInt("LAST_SONG", 2);
         Play(Quiet);
         AudioSource music = game._BGM.GetComponent<AudioSource>();
         Assert.Equal("song3", music.clip.name);

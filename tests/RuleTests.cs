@@ -95,7 +95,7 @@ public class RuleTests : GameTest
 
         game.onWin();
         Tap("GameControl", "onNext");
-        Assert.Equal("song2", music.clip.name);
-        Assert.Equal(2, PlayerPrefs.GetInt("LAST_SONG"));
+        Assert.Equal("song1", music.clip.name);
+        Assert.Equal(1, PlayerPrefs.GetInt("LAST_SONG"));
     }
 }

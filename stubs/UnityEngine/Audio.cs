@@ -72,6 +72,7 @@ namespace UnityEngine
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
+            if (Engine.noMic) return recording = null;
             recording = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false);
             looping = loop;
             // The device hands over its first 256 samples at once, so GetPosition is above 0 at once.
@@ -84,6 +85,11 @@ namespace UnityEngine
         public static void End(string deviceName)
         {
             recording = null;
+        }
+
+        public static bool IsRecording(string deviceName)
+        {
+            return recording != null;
         }
 
         public static int GetPosition(string deviceName)

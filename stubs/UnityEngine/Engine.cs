@@ -16,6 +16,8 @@ namespace UnityEngine
         public const float frameTime = 0.02f;
         // Application.Quit was called.
         public static bool quit;
+        // No microphone, or no permission to use it: Microphone.Start records nothing.
+        public static bool noMic;
         // The tween library's step, after the coroutines and Invokes of each frame.
         public static event Action onFrame;
 
@@ -56,6 +58,8 @@ namespace UnityEngine
         // then Start, before any input reaches the new objects.
         public static void LoadScene(int index)
         {
+            // OnDestroy for the scripts of the objects that have been active.
+            foreach (MonoBehaviour b in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.awoken)) Send(b, "OnDestroy");
             foreach (GameObject o in objects) o.destroyed = true;
             objects.Clear();
             routines.Clear();
@@ -148,7 +152,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0;
             realTime = scaledTime = 0;
             nextLevel = null;
-            quit = false;
+            quit = noMic = false;
         }
 
         internal static GameObject Build(Func<GameObject> build)
