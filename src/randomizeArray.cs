@@ -60,12 +60,12 @@ public class randomizeArray : MonoBehaviour {
 			
 			
 			int ranSite=UnityEngine.Random.Range(0,i+1);
-			string tempInt=currArray[i];
+			string tempString=currArray[i];
 			
 			
 			currArray[i]=currArray[ranSite];
 			
-			currArray[ranSite]=tempInt;
+			currArray[ranSite]=tempString;
 			
 			
 		}
